@@ -25,7 +25,7 @@ namespace WinInnerCefBrowser
         public static void Load()
         {
             SystemConfig config = null;
-            using (Library.XmlConfigHelper<SystemConfig> helper = new Library.XmlConfigHelper<SystemConfig>())
+            using (Library.XmlConfigHelper<SystemConfig> helper = new Library.XmlConfigHelper<SystemConfig>(ConfigFile))
             {
                 config = helper.LoadConfig();
                 helper.SaveConfig(config);
