@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 
 namespace Zalroza.AutoUpdate
 {
@@ -17,7 +18,18 @@ namespace Zalroza.AutoUpdate
         /// 更新服务器地址
         /// </summary>
         public static string UpdateServerAddress { get; set; }
-        public static string[] UpdateServerAddresses { get { return new string[] { "10.6.190.35", "10.6.190.37", "10.6.190.38","10.6.190.39" }; } }
+        /// <summary>
+        /// 更新服务器地址列表，按顺序尝试；.config 的 UpdateServerAddresses（逗号分隔）优先
+        /// </summary>
+        public static string[] UpdateServerAddresses
+        {
+            get
+            {
+                var configured = ConfigurationManager.AppSettings["UpdateServerAddresses"];
+                if (!string.IsNullOrEmpty(configured)) { return configured.Split(','); }
+                return new string[] { "10.6.190.35", "10.6.190.37", "10.6.190.38","10.6.190.39" };
+            }
+        }
         /// <summary>
         /// FTP目录
         /// </summary>

@@ -189,7 +189,8 @@ namespace Zalroza.AutoUpdate
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bwDownLoad_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (!(e.Result is Version)) { return; }
+            //!没有读到版本或已取消时直接关闭，继续启动应用程序
+            if (!(e.Result is Version)) { this.Close(); return; }
 
             //!下载完成后提示
             Log.Insert(SystemLogDefinition.DownLoadEnd);
@@ -282,23 +283,28 @@ namespace Zalroza.AutoUpdate
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private static Version ReadUpdatePackageVersion()
         {
-            try
+            //!按顺序尝试更新服务器，第一个能读到版本的作为更新服务器
+            foreach (var address in Configer.UpdateServerAddresses)
             {
-                var request = CreateFtpRequest(Configer.FtpDirectory + Configer.PackageName + ".txt", WebRequestMethods.Ftp.DownloadFile);
-                using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
+                Configer.UpdateServerAddress = address.Trim();
+                try
                 {
-                    //!获取远程文件的文件流
-                    using (var sr = new StreamReader(response.GetResponseStream()))
+                    var request = CreateFtpRequest(Configer.FtpDirectory + Configer.PackageName + ".txt", WebRequestMethods.Ftp.DownloadFile);
+                    using (FtpWebResponse response = (FtpWebResponse)request.GetResponse())
                     {
-                        return new Version(sr.ReadToEnd());
+                        //!获取远程文件的文件流
+                        using (var sr = new StreamReader(response.GetResponseStream()))
+                        {
+                            return new Version(sr.ReadToEnd());
+                        }
                     }
                 }
+                catch (Exception ex)
+                {
+                    Log.Insert(SystemLogDefinition.ReadUpdateVersionError, ex.StackTrace);
+                }
             }
-            catch (Exception ex)
-            {
-                Log.Insert(SystemLogDefinition.ReadUpdateVersionError, ex.StackTrace);
-                return null;
-            }
+            return null;
         }
 
         /// <summary>

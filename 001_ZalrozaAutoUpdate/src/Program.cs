@@ -97,6 +97,8 @@ namespace Zalroza.AutoUpdate
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         static void Init()
         {
+            //!日志写入配置的日志文件
+            Log.LogFile = Configer.LogFile;
             //!记录应用程序启动日志
             Log.Insert(SystemLogDefinition.AppRunning, Configer.AppFile, Configer.StartParms);
             //!创建并显示主窗体
