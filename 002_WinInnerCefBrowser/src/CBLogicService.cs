@@ -12,7 +12,7 @@ namespace WinInnerCefBrowser
     /// <summary>
     /// CB后台数据访问服务类
     /// </summary>
-    public class CBLogicService : MarshalByRefObject, ICBLogic
+    public class CBLogicService : MarshalByRefObject, ICBLogic, IInnerBrowser
     {
         private static CBLogicService _Default = new CBLogicService();
         public CBLogicService()
@@ -41,9 +41,28 @@ namespace WinInnerCefBrowser
             Program.MainForm.DoLoadPages(companyName, accountName, info, history, bet, msg, web, cookies);
         }
 
+        /// <summary>
+        /// Called on a remoting thread; the form is disposed on the UI thread, which ends the
+        /// message loop and so the program.
+        /// </summary>
         public void Exit()
         {
-            Program.Exit();
+            Program.MainForm.BeginInvoke(new MethodInvoker(Program.Exit));
+        }
+
+        /// <summary>
+        /// Called on a remoting thread by a second launch; the window is restored and activated
+        /// on the UI thread.
+        /// </summary>
+        public void BringForm()
+        {
+            FrmMain form = Program.MainForm;
+            form.Invoke(new MethodInvoker(delegate
+            {
+                if (form.WindowState == FormWindowState.Minimized)
+                    form.WindowState = FormWindowState.Normal;
+                form.Activate();
+            }));
         }
     }
 }

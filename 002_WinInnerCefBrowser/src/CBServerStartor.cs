@@ -1,3 +1,7 @@
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+
 namespace WinInnerCefBrowser
 {
     /// <summary>
@@ -6,10 +10,13 @@ namespace WinInnerCefBrowser
     public static class CBServerStartor
     {
         /// <summary>
-        /// Has no body, so calling it has no effect.
+        /// 在 IPC 端口 Configer.AppName 上以同名发布 CBLogicService.Default，
+        /// 配套程序用 RemotingHelper.GetRemotingObject 取得
         /// </summary>
         public static void Start()
         {
+            ChannelServices.RegisterChannel(new IpcChannel(Configer.AppName), false);
+            RemotingServices.Marshal(CBLogicService.Default, Configer.AppName);
         }
     }
 }

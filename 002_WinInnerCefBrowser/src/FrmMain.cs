@@ -101,14 +101,19 @@ namespace WinInnerCefBrowser
                     }
                 }
 
-                // Each tab loads on its own. A null item or an empty URL leaves that tab on its
-                // current page.
-                LoadPageByNavigateItem(_CurrentInfo, wbInfo);
-                LoadPageByNavigateItem(_CurrentHistory, wbHistory);
-                LoadPageByNavigateItem(_CurrentBet, wbBet);
-                LoadPageByNavigateItem(_CurrentMsg, wbMsg);
-                LoadPageByNavigateItem(_CurrentWeb, wbWeb);
+                LoadCurrentPages();
             }, null);
+        }
+
+        private void LoadCurrentPages()
+        {
+            // Each tab loads on its own. A null item or an empty URL leaves that tab on its
+            // current page.
+            LoadPageByNavigateItem(_CurrentInfo, wbInfo);
+            LoadPageByNavigateItem(_CurrentHistory, wbHistory);
+            LoadPageByNavigateItem(_CurrentBet, wbBet);
+            LoadPageByNavigateItem(_CurrentMsg, wbMsg);
+            LoadPageByNavigateItem(_CurrentWeb, wbWeb);
         }
 
         private void LoadPageByGetMethod(string url, ChromiumWebBrowser webBrowser)//GET
@@ -155,6 +160,7 @@ namespace WinInnerCefBrowser
             if (item.IsGet)
             {
                 //GET
+                LoadPageByGetMethod(item.UrlDetail, webBrowser);
             }
             else
             {
@@ -216,11 +222,12 @@ namespace WinInnerCefBrowser
         #endregion ================【方法 - 事件】
 
         /// <summary>
-        /// Clears the cookie store only. Open pages are not reloaded.
+        /// Clears the cookie store, then reloads the five tabs from the items of the last request.
         /// </summary>
         private void btnRefresh_Click(object sender, EventArgs e)
         {
             DeleteAllCookies();
+            LoadCurrentPages();
         }
 
         private void FrmMain_FormClosing(object sender, FormClosingEventArgs e)

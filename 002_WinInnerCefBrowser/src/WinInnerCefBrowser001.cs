@@ -21,7 +21,9 @@ namespace WinInnerCefBrowser
         {
             bool result = true;
             _RunMutex = new System.Threading.Mutex(true, Configer.MutexName, out result);
-            return !result;
+            // Under Mono a named mutex is seen by its own process only, so a running copy is also
+            // recognised by the service it publishes under Configer.AppName.
+            return !result || Library.RemotingHelper.GetRemotingObject<IInnerBrowser>(Configer.AppName) != null;
         }
 
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
@@ -77,6 +79,7 @@ namespace WinInnerCefBrowser
 
             MainForm = new FrmMain();
             MainForm.FormClosed += new FormClosedEventHandler(MainForm_FormClosed);
+            CBServerStartor.Start();
             // Attached before Run, so exceptions on the UI thread during the message loop reach
             // this handler.
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
@@ -85,6 +88,7 @@ namespace WinInnerCefBrowser
 
         private static void Init()
         {
+            Library.Log.Log4NetManager.Configure(Configer.LogFile);
             Configer.Load();
         }
 
