@@ -54,14 +54,12 @@ namespace CefSharp
         private readonly List<Cookie> _Cookies = new List<Cookie>();
 
         /// <summary>
-        /// Adds the cookie, replacing one with the same domain, path and name. The cookie's
-        /// domain is taken from the cookie itself when it has one, else from url.
+        /// Adds the cookie, replacing one with the same domain, path and name.
         /// </summary>
         public void SetCookie(string url, Cookie cookie)
         {
             lock (_Cookies)
             {
-                if (string.IsNullOrEmpty(cookie.Domain)) { cookie.Domain = url; }
                 _Cookies.RemoveAll(c => c.Domain == cookie.Domain && c.Path == cookie.Path && c.Name == cookie.Name);
                 _Cookies.Add(cookie);
             }
