@@ -321,7 +321,11 @@ namespace Zalroza.AutoUpdate
                 //!记录开始下载日志
                 Log.Insert(SystemLogDefinition.DownLoadStart, packageFile);
 
-                labMsg.Text = labMsg.Text + "\r\n正在下载更新文件：" + packageFile;
+                //!在界面线程更新提示，工作线程直接改动标签会使 Mono 的绘图缓冲被两个线程同时释放
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    labMsg.Text = labMsg.Text + "\r\n正在下载更新文件：" + packageFile;
+                }));
 
                 //!开始下载
                 var request = CreateFtpRequest(Configer.FtpDirectory + packageFile, WebRequestMethods.Ftp.DownloadFile);
@@ -361,7 +365,11 @@ namespace Zalroza.AutoUpdate
             }
             catch (Exception ex)
             {
-                labMsg.Text = labMsg.Text + "\r\n下载出错，错误信息请查看日志文件";
+                //!在界面线程更新提示
+                this.Invoke(new MethodInvoker(delegate
+                {
+                    labMsg.Text = labMsg.Text + "\r\n下载出错，错误信息请查看日志文件";
+                }));
 
                 Log.Insert(SystemLogDefinition.DownLoadError, ex.StackTrace);
 
