@@ -79,7 +79,8 @@ namespace WinInnerCefBrowser
 
             MainForm = new FrmMain();
             MainForm.FormClosed += new FormClosedEventHandler(MainForm_FormClosed);
-            CBServerStartor.Start();
+            // The service starts once the window exists, so the companion's calls can reach it.
+            MainForm.Load += delegate { CBServerStartor.Start(); };
             // Attached before Run, so exceptions on the UI thread during the message loop reach
             // this handler.
             Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
