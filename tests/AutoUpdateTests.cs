@@ -35,9 +35,7 @@ namespace Tests
                 AddEntry(zip, "TT/readme.txt", Encoding.UTF8.GetBytes("1.2.0.0"));
                 AddEntry(zip, "../outside.txt", Encoding.UTF8.GetBytes("outside"));
             }
-            _Server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}\" \"{1}\" {2} {3} {4}",
-                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ftpserver.py"), Path.Combine(_Root, "ftp"), port, Configer.FtpUserName, Configer.FtpPassword)) { UseShellExecute = false });
-            Run.Until(() => Accepts(port), "the FTP server did not start");
+            StartServer(port);
 
             var folder = PrepareFolder(port);
             var log = RunAutoUpdate(folder);
@@ -66,10 +64,36 @@ namespace Tests
             Run.Until(() => File.Exists(Path.Combine(folder, "TT-started.txt")), "TT.exe was not started");
         }
 
+        [Fact]
+        public void PackageThatCannotBeDownloadedIsNotUnzipped()
+        {
+            var port = FreePort();
+            var package = Directory.CreateDirectory(Path.Combine(_Root, "ftp", "TT")).FullName;
+            File.WriteAllText(Path.Combine(package, "TT.txt"), "1.2.0.0");
+            StartServer(port);
+            var folder = PrepareFolder(port);
+            BuildApp(Path.Combine(folder, "TT", "TT.exe"));
+
+            var log = RunAutoUpdate(folder);
+
+            AssertInOrder(log, SystemLogDefinition.DownLoadStart, SystemLogDefinition.DownLoadError, SystemLogDefinition.AppEnd);
+            Assert.DoesNotContain(Entry(SystemLogDefinition.DownLoadEnd), log);
+            Assert.DoesNotContain(Entry(SystemLogDefinition.UnZipError), log);
+            Assert.DoesNotContain(Entry(SystemLogDefinition.UpdateEnd), log);
+            Run.Until(() => File.Exists(Path.Combine(folder, "TT-started.txt")), "TT.exe was not started");
+        }
+
         public void Dispose()
         {
             if (_Server != null) { _Server.Kill(); }
             Directory.Delete(_Root, true);
+        }
+
+        private void StartServer(int port)
+        {
+            _Server = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}\" \"{1}\" {2} {3} {4}",
+                Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ftpserver.py"), Path.Combine(_Root, "ftp"), port, Configer.FtpUserName, Configer.FtpPassword)) { UseShellExecute = false });
+            Run.Until(() => Accepts(port), "the FTP server did not start");
         }
 
         /// <summary>

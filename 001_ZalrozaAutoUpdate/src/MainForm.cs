@@ -160,8 +160,8 @@ namespace Zalroza.AutoUpdate
             Version updateVersion = ReadUpdatePackageVersion();
             if (updateVersion == null) { return; }
 
-            //!下载最新版本
-            DownLoadUpdatePackage(updateVersion);
+            //!下载最新版本，重试后仍失败时不解压
+            if (!DownLoadUpdatePackage(updateVersion)) { return; }
 
             if (!_IsSystemCall)
             {
@@ -189,7 +189,7 @@ namespace Zalroza.AutoUpdate
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         private void bwDownLoad_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            //!没有读到版本或已取消时直接关闭，继续启动应用程序
+            //!没有读到版本、下载失败或已取消时直接关闭，继续启动应用程序
             if (!(e.Result is Version)) { this.Close(); return; }
 
             //!下载完成后提示
@@ -197,10 +197,11 @@ namespace Zalroza.AutoUpdate
 
             //!解压缩
             labMsg.Text = "正在更新……";
-            UnZip((Version)e.Result);
-
-            //!解压成功记录应用程序
-            Log.Insert(SystemLogDefinition.UpdateEnd);
+            if (UnZip((Version)e.Result))
+            {
+                //!解压成功记录应用程序
+                Log.Insert(SystemLogDefinition.UpdateEnd);
+            }
 
             //!关闭窗体
             this.Close();
@@ -212,8 +213,9 @@ namespace Zalroza.AutoUpdate
         /// 解压
         /// </summary>
         /// <param name="version"></param>
+        /// <returns>解压出错时为 false</returns>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        private static void UnZip(Version version)
+        private static bool UnZip(Version version)
         {
             try
             {
@@ -270,10 +272,12 @@ namespace Zalroza.AutoUpdate
                         }
                     }
                 }
+                return true;
             }
             catch (Exception ex)
             {
                 Log.Insert(SystemLogDefinition.UnZipError, ex.StackTrace);
+                return false;
             }
         }
 
@@ -311,8 +315,9 @@ namespace Zalroza.AutoUpdate
         /// 下载更新程序包
         /// </summary>
         /// <param name="version"></param>
+        /// <returns>重试后仍下载失败时为 false</returns>
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
-        private void DownLoadUpdatePackage(Version version)
+        private bool DownLoadUpdatePackage(Version version)
         {
             try
             {
@@ -361,7 +366,7 @@ namespace Zalroza.AutoUpdate
                     //!记录结束下载日志
                     Log.Insert(SystemLogDefinition.DownLoadEnd);
                 }
-
+                return true;
             }
             catch (Exception ex)
             {
@@ -378,8 +383,9 @@ namespace Zalroza.AutoUpdate
                 {
                     _TryCount++;
                     System.Threading.Thread.Sleep(2000);
-                    DownLoadUpdatePackage(version);
+                    return DownLoadUpdatePackage(version);
                 }
+                return false;
             }
         }
 
