@@ -65,7 +65,7 @@ namespace Tests
                 null,
                 new MNavigateItem { UrlDetail = "", IsGet = true },
                 new MNavigateItem { UrlDetail = "http://example.test/web", IsGet = true },
-                new List<System.Net.Cookie> { new System.Net.Cookie("a+b", "c+d", "/", "example.test") });
+                new List<System.Net.Cookie> { new System.Net.Cookie("a+b", "c+d", "/", "example.test"), new System.Net.Cookie("s", "1", "/", ".example.test") { Secure = true } });
 
             Assert.Equal("公司A", TextOf("lblCompanyName"));
             Assert.Equal("账号B", TextOf("lblAccount"));
@@ -78,21 +78,21 @@ namespace Tests
             Assert.False(OnUi(() => Find("panEmptyInfo").Visible));
 
             var visitor = VisitCookies();
-            Assert.Equal(new[] { "a b=c d" }, visitor.CurrentCookies.Select(cookie => cookie.Name + "=" + cookie.Value));
-            Assert.Equal(new[] { "a+b=c+d" }, visitor.CurrentCookiesByNet.Select(cookie => cookie.Name + "=" + cookie.Value));
+            Assert.Equal(new[] { "a b=c d", "s=1" }, visitor.CurrentCookies.Select(cookie => cookie.Name + "=" + cookie.Value));
+            Assert.Equal(new[] { "a+b=c+d", "s=1" }, visitor.CurrentCookiesByNet.Select(cookie => cookie.Name + "=" + cookie.Value));
 
             _Logic.DoNaviage("公司C", "账号D", new MNavigateItem { UrlDetail = "http://example.test/info2", IsGet = true }, null, null, null, null,
                 new List<System.Net.Cookie> { new System.Net.Cookie("other", "1", "/", "example.test") });
 
             Assert.Equal("GET http://example.test/info2", TextOf("wbInfo"));
-            Assert.Equal(new[] { "a b" }, VisitCookies().CurrentCookies.Select(cookie => cookie.Name));
+            Assert.Equal(new[] { "a b", "s" }, VisitCookies().CurrentCookies.Select(cookie => cookie.Name));
         }
 
         [Fact]
         public void B6_RefreshClearsTheCookiesAndReloadsTheTabs()
         {
             _Logic.DoNaviage("公司", "账号", new MNavigateItem { UrlDetail = "http://example.test/refresh", IsGet = true }, null, null, null, null, null);
-            Cef.GetGlobalCookieManager().SetCookie("example.test", new CefSharp.Cookie { Name = "session", Value = "1", Domain = "example.test", Path = "/" });
+            Cef.GetGlobalCookieManager().SetCookie("http://example.test/", new CefSharp.Cookie { Name = "session", Value = "1", Domain = "example.test", Path = "/" });
             OnUi(() => Find("wbInfo").Text = "");
 
             OnUi(() => { ((Button)Find("btnRefresh")).PerformClick(); return 0; });

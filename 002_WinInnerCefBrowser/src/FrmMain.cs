@@ -95,8 +95,9 @@ namespace WinInnerCefBrowser
                                 Path = item.Path,
                                 Secure = item.Secure,
                             };
-                            // The cookie's own Domain is passed as the URL argument.
-                            Cef.GetGlobalCookieManager().SetCookie(manageCookie.Domain, manageCookie);
+                            // SetCookie takes a URL: the cookie's domain without its leading dot and its
+                            // path, over https for a secure cookie.
+                            Cef.GetGlobalCookieManager().SetCookie((manageCookie.Secure ? "https://" : "http://") + manageCookie.Domain.TrimStart('.') + manageCookie.Path, manageCookie);
                         }
                     }
                 }
@@ -174,7 +175,7 @@ namespace WinInnerCefBrowser
         #region ================【方法 - 事件】
         /// <summary>
         /// The visitor marks each visited cookie for deletion. The cookies it collected are also
-        /// deleted by domain and name.
+        /// deleted by the URL of their domain and path, and by name.
         /// </summary>
         private void DeleteAllCookies()
         {
@@ -186,7 +187,7 @@ namespace WinInnerCefBrowser
 
                 foreach (CefSharp.Cookie item in visitor.CurrentCookies)
                 {
-                    Cef.GetGlobalCookieManager().DeleteCookies(item.Domain, item.Name);
+                    Cef.GetGlobalCookieManager().DeleteCookies((item.Secure ? "https://" : "http://") + item.Domain.TrimStart('.') + item.Path, item.Name);
                 }
             }
         }
@@ -243,41 +244,32 @@ namespace WinInnerCefBrowser
             {
                 components.Dispose();
             }
-            // Cef.Shutdown is guarded by IsInitialized, so only the first non-null browser block
-            // shuts CEF down and the rest only dispose. Exceptions here are swallowed so
-            // base.Dispose still runs.
+            // Every browser is disposed before CEF is shut down, once, after the last of them.
+            // Exceptions here are swallowed so base.Dispose still runs.
             try
             {
                 if (wbInfo != null)
                 {
-                    if (Cef.IsInitialized == true)
-                        Cef.Shutdown();
                     wbInfo.Dispose();
                 }
                 if (wbHistory != null)
                 {
-                    if (Cef.IsInitialized == true)
-                        Cef.Shutdown();
                     wbHistory.Dispose();
                 }
                 if (wbBet != null)
                 {
-                    if (Cef.IsInitialized == true)
-                        Cef.Shutdown();
                     wbBet.Dispose();
                 }
                 if (wbMsg != null)
                 {
-                    if (Cef.IsInitialized == true)
-                        Cef.Shutdown();
                     wbMsg.Dispose();
                 }
                 if (wbWeb != null)
                 {
-                    if (Cef.IsInitialized == true)
-                        Cef.Shutdown();
                     wbWeb.Dispose();
                 }
+                if (Cef.IsInitialized == true)
+                    Cef.Shutdown();
             }
             catch (Exception)
             {

@@ -54,10 +54,15 @@ namespace CefSharp
         private readonly List<Cookie> _Cookies = new List<Cookie>();
 
         /// <summary>
-        /// Adds the cookie, replacing one with the same domain, path and name.
+        /// Adds the cookie, replacing one with the same domain, path and name. As in CEF, url must be
+        /// an absolute URL whose host lies in the cookie's domain, over https for a secure cookie;
+        /// else nothing is set.
         /// </summary>
         public void SetCookie(string url, Cookie cookie)
         {
+            Uri uri;
+            if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !InDomain(uri, cookie.Domain)
+                || (cookie.Secure && uri.Scheme != Uri.UriSchemeHttps)) { return; }
             lock (_Cookies)
             {
                 _Cookies.RemoveAll(c => c.Domain == cookie.Domain && c.Path == cookie.Path && c.Name == cookie.Name);
@@ -66,14 +71,23 @@ namespace CefSharp
         }
 
         /// <summary>
-        /// Deletes the cookies of domain url with the given name; an empty url or name matches all.
+        /// Deletes the cookies with the given name whose domain holds the host of url; an empty url or
+        /// name matches all, a url that is not absolute none.
         /// </summary>
         public void DeleteCookies(string url, string name)
         {
+            Uri uri = null;
+            if (!string.IsNullOrEmpty(url) && !Uri.TryCreate(url, UriKind.Absolute, out uri)) { return; }
             lock (_Cookies)
             {
-                _Cookies.RemoveAll(c => (string.IsNullOrEmpty(url) || c.Domain == url) && (string.IsNullOrEmpty(name) || c.Name == name));
+                _Cookies.RemoveAll(c => (uri == null || InDomain(uri, c.Domain)) && (string.IsNullOrEmpty(name) || c.Name == name));
             }
+        }
+
+        private static bool InDomain(Uri uri, string domain)
+        {
+            var host = (domain ?? "").TrimStart('.');
+            return uri.Host == host || uri.Host.EndsWith("." + host);
         }
 
         public void VisitAllCookies(ICookieVisitor visitor)
