@@ -95,9 +95,7 @@ namespace WinInnerCefBrowser
                                 Path = item.Path,
                                 Secure = item.Secure,
                             };
-                            // SetCookie takes a URL: the cookie's domain without its leading dot and its
-                            // path, over https for a secure cookie.
-                            Cef.GetGlobalCookieManager().SetCookie((manageCookie.Secure ? "https://" : "http://") + manageCookie.Domain.TrimStart('.') + manageCookie.Path, manageCookie);
+                            Cef.GetGlobalCookieManager().SetCookie(CookieUrl(manageCookie), manageCookie);
                         }
                     }
                 }
@@ -187,9 +185,18 @@ namespace WinInnerCefBrowser
 
                 foreach (CefSharp.Cookie item in visitor.CurrentCookies)
                 {
-                    Cef.GetGlobalCookieManager().DeleteCookies((item.Secure ? "https://" : "http://") + item.Domain.TrimStart('.') + item.Path, item.Name);
+                    Cef.GetGlobalCookieManager().DeleteCookies(CookieUrl(item), item.Name);
                 }
             }
+        }
+
+        /// <summary>
+        /// The URL CEF's cookie calls take for a cookie: its domain without the leading dot and its
+        /// path, over https for a secure cookie.
+        /// </summary>
+        private static string CookieUrl(CefSharp.Cookie cookie)
+        {
+            return (cookie.Secure ? "https://" : "http://") + cookie.Domain.TrimStart('.') + cookie.Path;
         }
 
         /// <summary>
