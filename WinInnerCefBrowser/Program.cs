@@ -28,7 +28,7 @@ namespace WinInnerCefBrowser
 
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
         {
-            Exception ex = e.Exception as Exception;
+            Exception ex = e.Exception;
             if (ex != null)
             {
                 Library.Log.Log4NetManager.AppLog.Fatal(ex.Message, ex);
