@@ -37,8 +37,7 @@ namespace WinInnerCefBrowser
         {
             get
             {
-                string result = string.Concat(@"D:\SolneRix\Logs\", AppName, @"\", System.Windows.Forms.Application.ProductName, ".txt");
-                return result;
+                return string.Concat(@"D:\SolneRix\Logs\", AppName, @"\", System.Windows.Forms.Application.ProductName, ".txt");
             }
         }
 
@@ -46,8 +45,7 @@ namespace WinInnerCefBrowser
         {
             get
             {
-                string result = string.Concat(FileHelper.GetChineseCommon(), @"\SAE1.0(缅甸)\", _AppFolder, @"\settingsX.Ini");
-                return result;
+                return string.Concat(FileHelper.GetChineseCommon(), @"\SAE1.0(缅甸)\", _AppFolder, @"\settingsX.Ini");
             }
         }
 
@@ -58,8 +56,7 @@ namespace WinInnerCefBrowser
         {
             get
             {
-                string result = _AppFolder;
-                return result;
+                return _AppFolder;
             }
         }
 
@@ -71,8 +68,7 @@ namespace WinInnerCefBrowser
         {
             get
             {
-                string result = string.Concat("CNCNBACKCollectorV100_MY", "01");//缅甸
-                return result;
+                return string.Concat("CNCNBACKCollectorV100_MY", "01");//缅甸
             }
         }
     }
